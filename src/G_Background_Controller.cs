@@ -42,6 +42,7 @@ public class G_Background_Controller : MonoBehaviour
 
         for (int i = 0; i < initialBackgrounds; i++)
         {
+            InstantiateBackground();
         }
 
         actualParalaxSpeed = paralaxSpeed / speedDivider;

@@ -36,6 +36,19 @@ public class G_Game_Scene : MonoBehaviour {
 	
     }
 
+    /// <summary>
+    /// Creates a manager only when none exists, then parents the section under it.
+    /// </summary>
+    public void StartSettings()
+    {
+        if (!AnyGameSceneManagerInHierarchy())
+        {
+            CreateGameSceneManager();
+        }
+
+        SetAsChildOfGameSceneManager();
+    }
+
 	private void CreateGameSceneManager()
 	{
 		GameObject myGameSceneManagerGO = new GameObject ("Game Scene Manager");

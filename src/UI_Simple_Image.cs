@@ -8,6 +8,19 @@ using UnityEngine.EventSystems;
 public class UI_Simple_Image : Image
 {
     /// <summary>
+    /// Creates a canvas only when none exists, then parents this to a canvas.
+    /// </summary>
+    public void StartSettings()
+    {
+        if (!AnyCanvasInHierarchy())
+        {
+            CreateCanvas();
+        }
+
+        SetChildOfCanvas();
+    }
+
+    /// <summary>
     /// True when FindObjectsOfType returns any active Canvas.
     /// </summary>
     public bool AnyCanvasInHierarchy()

@@ -23,6 +23,19 @@ public class UI_Simple_Text : Text {
     public bool stateLoaded;
 
     /// <summary>
+    /// Creates a canvas only when none exists, then parents this to a canvas.
+    /// </summary>
+    public void StartSettings()
+    {
+        if (!AnyCanvasInHierarchy())
+        {
+            CreateCanvas();
+        }
+
+        SetChildOfCanvas();
+    }
+
+    /// <summary>
     /// True when FindObjectsOfType returns any active Canvas.
     /// </summary>
     public bool AnyCanvasInHierarchy()
