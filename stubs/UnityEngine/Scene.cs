@@ -51,10 +51,15 @@ namespace UnityEngine
         /// <summary>Active components of the type in the scene, in an array of that type.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
-            Component[] found = scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components).Where(type.IsInstanceOfType).ToArray();
+            Component[] found = ActiveComponents().Where(type.IsInstanceOfType).ToArray();
             Object[] result = (Object[])Array.CreateInstance(type, found.Length);
             Array.Copy(found, result, found.Length);
             return result;
+        }
+
+        internal static IEnumerable<Component> ActiveComponents()
+        {
+            return scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components);
         }
     }
 
@@ -301,7 +306,7 @@ namespace UnityEngine
 
         static List<T> Live<T>()
         {
-            return Object.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().ToList();
+            return Object.ActiveComponents().OfType<T>().ToList();
         }
 
         static void Run(List<MonoBehaviour> behaviours, string method)
