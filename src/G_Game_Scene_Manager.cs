@@ -40,7 +40,7 @@ public class G_Game_Scene_Manager : MonoBehaviour {
 
     public void ClearGameScenesList()
     {
-        GameScenes.RemoveRange(0, (GameScenes.Count));
+        GameScenes.RemoveRange(0, GameScenes.Count);
         GameScenes.Clear();
     }
 
@@ -92,7 +92,7 @@ public class G_Game_Scene_Manager : MonoBehaviour {
     {
         // Needs a UI_Pages_Manager in the scene. Hide is set false so HideShowPage shows the game
         // over page.
-        UI_Pages_Manager pagesManager = (FindObjectOfType(typeof(UI_Pages_Manager)) as UI_Pages_Manager);
+        UI_Pages_Manager pagesManager = FindObjectOfType(typeof(UI_Pages_Manager)) as UI_Pages_Manager;
         pagesManager.HideAllPagesDirectly();
         pagesManager.GameoverPage.Hide = false;
         pagesManager.GameoverPage.HideShowPage();
@@ -156,7 +156,7 @@ public class G_Game_Scene_Manager : MonoBehaviour {
         }
         else
         {
-            if (activeGameScenes.Count > (5))
+            if (activeGameScenes.Count > 5)
             {
                 if (Hero.transform.position.x > activeGameScenes[activeGameScenes.Count - 6].transform.position.x)
                 {
@@ -192,8 +192,8 @@ public class G_Game_Scene_Manager : MonoBehaviour {
 
                     // Next section starts at the last one's x plus its length, e.g. 34 + 17 = 51,
                     // with y 0.
-                    float lastPosX = activeGameScenes[(activeGameScenes.Count - 1)].transform.position.x;
-                    lastPosX += activeGameScenes[(activeGameScenes.Count - 1)].GetComponent<G_Game_Scene>().gameSceneLength;
+                    float lastPosX = activeGameScenes[activeGameScenes.Count - 1].transform.position.x;
+                    lastPosX += activeGameScenes[activeGameScenes.Count - 1].GetComponent<G_Game_Scene>().gameSceneLength;
                     Vector2 newPos = new Vector2(lastPosX, 0);
 
                     go = Instantiate(GameScenes[index], newPos, Quaternion.identity, transform);

@@ -85,8 +85,8 @@ public class UI_Page : Image {
 
         rectTransform.pivot = new Vector2(0.5f, 0.5f);
 
-        rectTransform.offsetMin = new Vector2(0,0);
-        rectTransform.offsetMax = new Vector2(0,0);
+        rectTransform.offsetMin = Vector2.zero;
+        rectTransform.offsetMax = Vector2.zero;
     }
 
 
